@@ -1,0 +1,50 @@
+namespace Velbevik.SelrafenCam
+{
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Runtime.InteropServices;
+
+
+    public class Buffer : IDisposable
+    {
+        internal unsafe global::SelrafenCam.Buffer* impl;
+        internal object pPrivate;
+
+        internal unsafe Buffer (global::SelrafenCam.Buffer* buffer, object pPrivate, SelrafenCamErr err)
+        {
+            impl = buffer;
+            this.pPrivate = pPrivate;
+            // A null buffer throws the caller's err, so a Buffer always wraps a native buffer.
+            if (impl == null)
+            {
+				SelrafenCameraException exc = new SelrafenCameraException(err);
+				throw exc;
+			}
+		}
+
+        void release()
+        {
+        }
+        /// <summary>
+        /// Returns the object given at construction, not a native pointer; null if null was passed.
+        /// </summary>
+        public object GetUserPtr()
+        {
+            // extract back the kept private object from the buffer
+            return pPrivate;
+        }
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+        }
+
+
+        public void Dispose()
+        {
+            // Dispose of the managed and native resources.
+            Dispose(true);
+
+            GC.SuppressFinalize(this);
+        }
+
+    }
+}
