@@ -14,6 +14,12 @@ namespace Velbevik
     {
         unsafe global::SelrafenCam.InterfaceRetriever* retriever;
 
+        internal unsafe InterfaceEnumerable(global::SelrafenCam.System* system, InterfaceType type)
+        {
+            retriever = (global::SelrafenCam.InterfaceRetriever*)Module1.@new(64);
+            Module1.SelrafenCam_InterfaceRetrieverConstruct(retriever, system, (global::SelrafenCam.InterfaceType)type);
+        }
+
         protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             if (disposing)  //automatic
@@ -71,6 +77,12 @@ namespace Velbevik
 		internal class DeviceInfoEnumerable : IEnumerable<DeviceInfo>, IDisposable
     {
         unsafe global::SelrafenCam.DeviceInfoRetriever* retriever;
+
+        internal unsafe DeviceInfoEnumerable(global::SelrafenCam.Interface* iface)
+        {
+            retriever = (global::SelrafenCam.DeviceInfoRetriever*)Module1.@new(64);
+            Module1.SelrafenCam_DeviceInfoRetrieverConstruct(retriever, iface);
+        }
 
         protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {

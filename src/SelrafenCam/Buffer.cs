@@ -33,6 +33,11 @@ namespace Velbevik.SelrafenCam
             // extract back the kept private object from the buffer
             return pPrivate;
         }
+
+        public unsafe Image GetImage()
+        {
+            return new Image(Module1.SelrafenCam_BufferGetImage(impl));
+        }
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
         }

@@ -39,6 +39,23 @@ namespace Velbevik.SelrafenCam
         }
 
 
+        public unsafe IEnumerable<DeviceInfo> GetDeviceInfoList()
+        {
+            return new DeviceInfoEnumerable(impl);
+        }
+
+
+        public unsafe void RegisterEvent(uint eventType, EventHandler handler)
+        {
+            eventHandler[(int)eventType] = handler;
+            if (!gchThis.IsAllocated)
+            {
+                gchThis = GCHandle.Alloc(this);
+            }
+            Module1.SelrafenCam_InterfaceRegisterEvent(impl, eventType, &Module1.OnInterfaceEvent, (void*)GCHandle.ToIntPtr(gchThis));
+        }
+
+
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
         }

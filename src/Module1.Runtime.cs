@@ -1,0 +1,282 @@
+// The C++ runtime part of the module that Module1.cs names: no job reaches it, so each piece has
+// the smallest form that fits its callers in Module1.cs.
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+using System.Security;
+using std;
+using a;
+using b;
+
+internal struct _s__ThrowInfo { }
+internal struct __std_exception_data { }
+internal struct _EXCEPTION_POINTERS { }
+
+namespace std
+{
+    internal struct exception_ptr { }
+    internal struct _Container_base12 { }
+    internal struct _Iterator_base12 { }
+    internal struct _Nil { }
+}
+
+namespace a
+{
+    internal struct ce { }
+    internal struct cn { }
+    internal struct aw { }
+    internal struct au { }
+    internal struct at { }
+    internal struct dx { }
+    internal struct dy { }
+    internal struct ef { }
+    internal struct eh { }
+    internal struct ei { }
+    internal struct ex { }
+    internal struct ey
+    {
+        internal struct _Bxty { }
+    }
+    internal struct ee { }
+    internal struct fi { }
+    internal struct co { }
+    internal struct fj { }
+    internal struct cs { }
+    internal struct bc { }
+    internal struct ea { }
+    internal struct ec { }
+    internal struct fo { }
+    internal struct cu { }
+    internal struct em { }
+    internal struct fp { }
+    internal struct en { }
+    internal struct fq { }
+    internal struct fr { }
+    internal struct fs { }
+    internal struct ft { }
+    internal struct fu { }
+    internal struct fv { }
+    internal struct fw { }
+    internal struct fx { }
+    internal struct cr { }
+    internal struct fy { }
+    internal struct fz { }
+    internal struct ct { }
+    internal struct cp { }
+    internal struct cq { }
+    internal struct gf { }
+    internal struct gg { }
+}
+
+namespace b
+{
+    internal struct LanguageSupport { }
+    internal struct jr { }
+
+    internal enum Progress
+    {
+        NotStarted
+    }
+
+    internal enum __scrt_native_startup_state
+    {
+        uninitialized
+    }
+
+    internal class ModuleLoadException : Exception
+    {
+        public ModuleLoadException(string message) : base(message)
+        {
+        }
+
+        public ModuleLoadException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+    }
+
+    internal class ModuleLoadExceptionHandlerException : ModuleLoadException
+    {
+        public Exception NestedException { get; }
+
+        public ModuleLoadExceptionHandlerException(string message, Exception innerException, Exception nestedException) : base(message, innerException)
+        {
+            NestedException = nestedException;
+        }
+    }
+
+    internal class ModuleUninitializer
+    {
+        internal static readonly ModuleUninitializer _ModuleUninitializer = new ModuleUninitializer();
+
+        internal void AddHandler(EventHandler handler)
+        {
+            // The handler runs when the process exits.
+            AppDomain.CurrentDomain.ProcessExit += handler;
+        }
+    }
+
+    internal class ThisModule
+    {
+    }
+}
+
+internal partial class Module1
+{
+    #region "Variable Declarations"
+    [FixedAddressValueType]
+    internal static bool ahm;
+    [FixedAddressValueType]
+    internal static bool ahs;
+    [FixedAddressValueType]
+    internal static bool ahk;
+    [FixedAddressValueType]
+    internal static bool ahp;
+    [FixedAddressValueType]
+    internal static int ahn;
+    [FixedAddressValueType]
+    internal unsafe static delegate*<void>* ajt;
+    [FixedAddressValueType]
+    internal unsafe static delegate*<void>* ajx;
+    [FixedAddressValueType]
+    internal static ulong aju;
+    [FixedAddressValueType]
+    internal static uint __scrt_native_dllmain_reason;
+    [FixedAddressValueType]
+    internal static __scrt_native_startup_state __scrt_current_native_startup_state;
+    #endregion
+    #region "Functions Declarations"
+    [DllImport("SelrafenCam", EntryPoint = "anv", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal unsafe static extern void anv(
+        dx* p0
+    );
+
+    [DllImport("SelrafenCam", EntryPoint = "aob", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal unsafe static extern void aob(
+        dy* p0
+    );
+
+    [DllImport("SelrafenCam", EntryPoint = "anm", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal unsafe static extern void anm(
+        at* p0,
+        [MarshalAs(UnmanagedType.U1)] bool p1,
+        ulong p2
+    );
+
+    [DllImport("SelrafenCam", EntryPoint = "alp", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal unsafe static extern void alp(
+        void* p0,
+        ulong p1,
+        ulong p2
+    );
+
+    [DllImport("SelrafenCam", EntryPoint = "alo", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal unsafe static extern void* alo(
+        ulong p0,
+        ulong p1,
+        [MarshalAs(UnmanagedType.U1)] bool p2
+    );
+
+    [DllImport("SelrafenCam", EntryPoint = "ask", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal unsafe static extern em* ask(
+        fp* p0,
+        void* p1,
+        bc p2
+    );
+
+    [DllImport("SelrafenCam", EntryPoint = "asp", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal unsafe static extern en* asp(
+        fq* p0,
+        void* p1,
+        bc p2
+    );
+
+    [DllImport("SelrafenCam", EntryPoint = "awr", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static extern bool awr();
+
+    [DllImport("SelrafenCam", EntryPoint = "aws", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static extern bool aws();
+
+    [DllImport("SelrafenCam", EntryPoint = "awv", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern void awv();
+
+    [DllImport("SelrafenCam", EntryPoint = "axm", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern void axm();
+
+    [DllImport("SelrafenCam", EntryPoint = "axj", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal unsafe static extern void axj(
+        LanguageSupport* p0
+    );
+
+    [DllImport("SelrafenCam", EntryPoint = "_exit_callback", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern void _exit_callback();
+
+    [DllImport("SelrafenCam", EntryPoint = "_app_exit_callback", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern void _app_exit_callback();
+    #endregion
+
+    #region "Functions"
+
+    /// <summary>
+    /// The lock object kept through the GCHandle in lockHandle; null when none is kept.
+    /// </summary>
+    internal unsafe static object aya()
+    {
+        if (lockHandle == null)
+        {
+            return null;
+        }
+        return GCHandle.FromIntPtr(new IntPtr(lockHandle)).Target;
+    }
+
+    internal unsafe static void axz(object value)
+    {
+        lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+    }
+
+    internal unsafe static void ayb()
+    {
+        GCHandle.FromIntPtr(new IntPtr(lockHandle)).Free();
+        lockHandle = (void*)0;
+    }
+
+    internal unsafe static void __ehvec_dtor(void* ptr, ulong size, ulong count, delegate*<void*, void> destructor)
+    {
+        // Elements are destroyed last to first, as C++ destroys an array.
+        while (count > 0)
+        {
+            count--;
+            destructor((void*)((ulong)ptr + count * size));
+        }
+    }
+    #endregion
+}
