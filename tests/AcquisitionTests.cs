@@ -23,13 +23,15 @@ namespace Velbevik.Tests
         }
 
         [Fact]
-        public void FramesOfACountedAcquisitionComeBackInTheCallersBuffers()
+        public void FramesOfACountedAcquisitionComeBackInTheCallersBuffersOfAFramesSize()
         {
             Cameras.Use(Cameras.Sample);
             using (SelrafenCam.System system = new SelrafenCam.System())
             using (SelrafenCam.Device device = OpenFirstCamera(system))
             using (SelrafenCam.Stream stream = device.GetStream())
             {
+                SelrafenCam.Buffer small = stream.CreateBuffer(31, "small");
+                Cameras.AssertFails(SelrafenCamErr.STP_IPXCAM_INVALID_ARGUMENT, () => stream.QueueBuffer(small));
                 stream.QueueBuffer(stream.CreateBuffer(32, "first"));
                 stream.QueueBuffer(stream.CreateBuffer(40, "second"));
                 stream.StartAcquisition(3);
@@ -42,19 +44,6 @@ namespace Velbevik.Tests
                     stream.QueueBuffer(buffer);
                 }
                 Cameras.AssertFails(SelrafenCamErr.STP_IPXCAM_TIMEOUT, () => stream.GetBuffer(1000));
-            }
-        }
-
-        [Fact]
-        public void RefusesABufferSmallerThanAFrame()
-        {
-            Cameras.Use(Cameras.Sample);
-            using (SelrafenCam.System system = new SelrafenCam.System())
-            using (SelrafenCam.Device device = OpenFirstCamera(system))
-            using (SelrafenCam.Stream stream = device.GetStream())
-            {
-                SelrafenCam.Buffer small = stream.CreateBuffer(31, null);
-                Cameras.AssertFails(SelrafenCamErr.STP_IPXCAM_INVALID_ARGUMENT, () => stream.QueueBuffer(small));
             }
         }
 

@@ -38,6 +38,7 @@ namespace Velbevik.SelrafenCam
         {
             return new Image(Module1.SelrafenCam_BufferGetImage(impl));
         }
+
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
         }
