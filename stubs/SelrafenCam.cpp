@@ -242,8 +242,8 @@ static SelrafenCamErr writable(Param* param)
     return param->device->access == ReadOnly ? STP_IPXCAM_ACCESS_DENIED : STP_IPXCAM_SUCCESS;
 }
 
-// The frame of a stream: the running acquisition's, else the camera's Width x Height now.
-static SelrafenCamErr frameSize(Stream* stream, uint32_t* width, uint32_t* height)
+// Sets the stream's frame size: the running acquisition's, else the camera's Width x Height now.
+static SelrafenCamErr frameSize(Stream* stream)
 {
     if (!stream->running)
     {
@@ -254,8 +254,6 @@ static SelrafenCamErr frameSize(Stream* stream, uint32_t* width, uint32_t* heigh
         stream->width = (uint32_t)w->second.i;
         stream->height = (uint32_t)h->second.i;
     }
-    *width = stream->width;
-    *height = stream->height;
     return STP_IPXCAM_SUCCESS;
 }
 
@@ -457,9 +455,8 @@ extern "C"
     // A buffer smaller than a frame is refused.
     SelrafenCamErr SelrafenCam_StreamQueueBuffer(Stream* stream, Buffer* buffer)
     {
-        uint32_t width, height;
-        SelrafenCamErr err = frameSize(stream, &width, &height);
-        if (err == STP_IPXCAM_SUCCESS && buffer->data.size() < (uint64_t)width * height)
+        SelrafenCamErr err = frameSize(stream);
+        if (err == STP_IPXCAM_SUCCESS && buffer->data.size() < (uint64_t)stream->width * stream->height)
             err = STP_IPXCAM_INVALID_ARGUMENT;
         if (err == STP_IPXCAM_SUCCESS)
             stream->queue.push_back(buffer);
@@ -470,11 +467,10 @@ extern "C"
     // buffers queued before must hold such a frame.
     SelrafenCamErr SelrafenCam_StreamStartAcquisition(Stream* stream, int32_t iNumFramesToAcquire, int32_t iFlags)
     {
-        uint32_t width, height;
         stream->running = false;
-        SelrafenCamErr err = frameSize(stream, &width, &height);
+        SelrafenCamErr err = frameSize(stream);
         for (Buffer* buffer : stream->queue)
-            if (err == STP_IPXCAM_SUCCESS && buffer->data.size() < (uint64_t)width * height)
+            if (err == STP_IPXCAM_SUCCESS && buffer->data.size() < (uint64_t)stream->width * stream->height)
                 err = STP_IPXCAM_INVALID_ARGUMENT;
         if (err == STP_IPXCAM_SUCCESS)
         {
