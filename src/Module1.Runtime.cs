@@ -249,7 +249,7 @@ internal partial class Module1
     /// <summary>
     /// The lock object kept through the GCHandle in lockHandle; null when none is kept.
     /// </summary>
-    internal unsafe static object aya()
+    internal unsafe static object GetLockObject()
     {
         if (lockHandle == null)
         {
@@ -258,12 +258,12 @@ internal partial class Module1
         return GCHandle.FromIntPtr(new IntPtr(lockHandle)).Target;
     }
 
-    internal unsafe static void axz(object value)
+    internal unsafe static void AllocateLockHandle(object value)
     {
         lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
     }
 
-    internal unsafe static void ayb()
+    internal unsafe static void FreeLockHandle()
     {
         GCHandle.FromIntPtr(new IntPtr(lockHandle)).Free();
         lockHandle = (void*)0;

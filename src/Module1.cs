@@ -1545,7 +1545,7 @@ internal partial class Module1
     {
         // The stored handle is cleared before the new object is set.
         lockHandle = (void*)0;
-        axz(value);
+        AllocateLockHandle(value);
         return;
     }
 
@@ -1555,7 +1555,7 @@ internal partial class Module1
     internal static bool IsLockInitialized()
     {
         int returnValue;
-        if (aya() == null)
+        if (GetLockObject() == null)
         {
             returnValue = 0;
         }
@@ -1585,12 +1585,12 @@ internal partial class Module1
     [SecurityCritical]
     internal static void ReleaseLockReference()
     {
-        // When the count reaches zero the lock is released through ayb. Calls must pair
+        // When the count reaches zero, FreeLockHandle releases the lock. Calls must pair
         // one-for-one with AddLockReference.
         lockRefCount = lockRefCount - 1;
         if (lockRefCount == 0)
         {
-            ayb();
+            FreeLockHandle();
         }
         return;
     }
@@ -1599,7 +1599,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static void EnterLock()
     {
-        Monitor.Enter(aya());
+        Monitor.Enter(GetLockObject());
         return;
     }
 
@@ -1607,7 +1607,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static void ExitLock()
     {
-        Monitor.Exit(aya());
+        Monitor.Exit(GetLockObject());
         return;
     }
 
