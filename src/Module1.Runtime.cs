@@ -134,11 +134,11 @@ internal partial class Module1
     [FixedAddressValueType]
     internal static int ahn;
     [FixedAddressValueType]
-    internal unsafe static delegate*<void>* ajt;
+    internal unsafe static delegate*<void>* __onexitbegin_m;
     [FixedAddressValueType]
-    internal unsafe static delegate*<void>* ajx;
+    internal unsafe static delegate*<void>* __onexitend_m;
     [FixedAddressValueType]
-    internal static ulong aju;
+    internal static ulong __exit_list_size_m;
     [FixedAddressValueType]
     internal static uint __scrt_native_dllmain_reason;
     [FixedAddressValueType]

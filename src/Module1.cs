@@ -1668,10 +1668,10 @@ internal partial class Module1
             // 256 bytes hold 32 entries of 8-byte function pointers, which is why the size is set
             // to 32. The list pointer is stored in encoded form and must be decoded before use.
             IntPtr __inlvar3 = Marshal.AllocHGlobal(256);
-            ajt = (delegate*<void>*)EncodePointer(__inlvar3.ToPointer());
+            __onexitbegin_m = (delegate*<void>*)EncodePointer(__inlvar3.ToPointer());
             // Start and end pointers are equal, which marks the list as empty.
-            ajx = ajt;
-            aju = 32uL;
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size_m = 32uL;
             result = 1;
         }
         return result;
