@@ -132,7 +132,7 @@ internal partial class Module1
     [FixedAddressValueType]
     internal static bool ahp;
     [FixedAddressValueType]
-    internal static int ahn;
+    internal static int liveDomainCount;
     [FixedAddressValueType]
     internal unsafe static delegate*<void>* __onexitbegin_m;
     [FixedAddressValueType]
@@ -221,10 +221,10 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     internal static extern void awv();
 
-    [DllImport("SelrafenCam", EntryPoint = "axm", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("SelrafenCam", EntryPoint = "UninitializeProcess", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern void axm();
+    internal static extern void UninitializeProcess();
 
     [DllImport("SelrafenCam", EntryPoint = "axj", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]

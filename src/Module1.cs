@@ -1368,19 +1368,19 @@ internal partial class Module1
     [PrePrepareMethod]
     [SecurityCritical]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static void DomainUnload(object param0, EventArgs param1)
+    internal static void DomainUnload(object sender, EventArgs e)
     {
         // Interlocked.Exchange lets only the first unload notification tear down, even if it fires
         // more than once. Nothing runs if initialization never completed.
         if (initialized != 0 && Interlocked.Exchange(ref uninitialized, 1) == 0)
         {
-            // ahn counts the domains that are still live. Only the caller that takes it to zero
-            // runs axm, and it does so after this domain's exit callbacks.
-            bool __inlvar0 = Interlocked.Decrement(ref ahn) == 0;
+            // Only the caller that takes liveDomainCount to zero runs UninitializeProcess, and it
+            // does so after this domain's exit callbacks.
+            bool lastDomain = Interlocked.Decrement(ref liveDomainCount) == 0;
             UninitializeAppDomain();
-            if (__inlvar0)
+            if (lastDomain)
             {
-                axm();
+                UninitializeProcess();
             }
         }
         return;
@@ -1394,11 +1394,11 @@ internal partial class Module1
         // Same teardown as DomainUnload, run when loading fails part-way.
         try
         {
-            bool __inlvar1 = Interlocked.Decrement(ref ahn) == 0;
+            bool lastDomain = Interlocked.Decrement(ref liveDomainCount) == 0;
             UninitializeAppDomain();
-            if (__inlvar1)
+            if (lastDomain)
             {
-                axm();
+                UninitializeProcess();
             }
         }
         catch (Exception exception)
@@ -1433,9 +1433,9 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static void InitializeModule(LanguageSupport* t)
     {
-        // This local shadows the static field of the same name. It only records whether ahn was
-        // incremented, so that cleanup decrements it only when it was.
-        bool initialized = false;
+        // Records whether liveDomainCount was incremented, so that cleanup decrements it only when
+        // it was.
+        bool counted = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
@@ -1450,14 +1450,14 @@ internal partial class Module1
             }
             finally
             {
-                Interlocked.Increment(ref ahn);
-                initialized = true;
+                Interlocked.Increment(ref liveDomainCount);
+                counted = true;
             }
             axj(t);
         }
         catch (Exception exception)
         {
-            if (initialized)
+            if (counted)
             {
                 Cleanup(t, exception);
             }
@@ -1465,7 +1465,7 @@ internal partial class Module1
         }
         catch
         {
-            if (initialized)
+            if (counted)
             {
                 Cleanup(t, null);
             }
