@@ -145,60 +145,60 @@ internal partial class Module1
     internal static __scrt_native_startup_state __scrt_current_native_startup_state;
     #endregion
     #region "Functions Declarations"
-    [DllImport("SelrafenCam", EntryPoint = "anv", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("SelrafenCam", EntryPoint = "NativeDestroyLocaleImpl", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern void anv(
+    internal unsafe static extern void NativeDestroyLocaleImpl(
         dx* p0
     );
 
-    [DllImport("SelrafenCam", EntryPoint = "aob", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("SelrafenCam", EntryPoint = "NativeDestroyFacetImpl", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern void aob(
+    internal unsafe static extern void NativeDestroyFacetImpl(
         dy* p0
     );
 
-    [DllImport("SelrafenCam", EntryPoint = "anm", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("SelrafenCam", EntryPoint = "NativeDestroyLocaleId", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern void anm(
+    internal unsafe static extern void NativeDestroyLocaleId(
         at* p0,
         [MarshalAs(UnmanagedType.U1)] bool p1,
         ulong p2
     );
 
-    [DllImport("SelrafenCam", EntryPoint = "alp", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("SelrafenCam", EntryPoint = "Deallocate", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern void alp(
+    internal unsafe static extern void Deallocate(
         void* p0,
         ulong p1,
         ulong p2
     );
 
-    [DllImport("SelrafenCam", EntryPoint = "alo", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("SelrafenCam", EntryPoint = "Allocate", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern void* alo(
+    internal unsafe static extern void* Allocate(
         ulong p0,
         ulong p1,
         [MarshalAs(UnmanagedType.U1)] bool p2
     );
 
-    [DllImport("SelrafenCam", EntryPoint = "ask", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("SelrafenCam", EntryPoint = "NativePlaceInterfaceNode", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern em* ask(
+    internal unsafe static extern em* NativePlaceInterfaceNode(
         fp* p0,
         void* p1,
         bc p2
     );
 
-    [DllImport("SelrafenCam", EntryPoint = "asp", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("SelrafenCam", EntryPoint = "NativePlaceInterfaceTypeNode", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern en* asp(
+    internal unsafe static extern en* NativePlaceInterfaceTypeNode(
         fq* p0,
         void* p1,
         bc p2
@@ -216,10 +216,10 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static extern bool aws();
 
-    [DllImport("SelrafenCam", EntryPoint = "awv", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("SelrafenCam", EntryPoint = "NativeInitializeDefaultAppDomain", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern void awv();
+    internal static extern void NativeInitializeDefaultAppDomain();
 
     [DllImport("SelrafenCam", EntryPoint = "UninitializeProcess", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.PreserveSig)]

@@ -501,17 +501,17 @@ internal partial class Module1
 
     internal unsafe static void DestroyLocale(aw* t)
     {
-        anv((dx*)t);
+        NativeDestroyLocaleImpl((dx*)t);
     }
 
     internal unsafe static void DestroyFacet(au* t)
     {
-        aob((dy*)t);
+        NativeDestroyFacetImpl((dy*)t);
     }
 
     internal unsafe static void DestroyLocaleId(at* t)
     {
-        anm(t, true, 0uL);
+        NativeDestroyLocaleId(t, true, 0uL);
     }
 
     /// <summary>
@@ -520,7 +520,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void* DeleteLocale(aw* t, uint __unnamed001)
     {
-        anv((dx*)t);
+        NativeDestroyLocaleImpl((dx*)t);
         if ((__unnamed001 & 1u) != 0)
         {
             delete((void*)t, 64uL);
@@ -533,7 +533,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void* DeleteFacet(au* t, uint __unnamed001)
     {
-        aob((dy*)t);
+        NativeDestroyFacetImpl((dy*)t);
         if ((__unnamed001 & 1u) != 0)
         {
             delete((void*)t, 64uL);
@@ -543,13 +543,13 @@ internal partial class Module1
 
     internal unsafe static void DestroyLocaleImpl(dx* t)
     {
-        anv(t);
+        NativeDestroyLocaleImpl(t);
         return;
     }
 
     internal unsafe static void DestroyFacetImpl(dy* t)
     {
-        aob(t);
+        NativeDestroyFacetImpl(t);
         return;
     }
 
@@ -600,7 +600,7 @@ internal partial class Module1
 
     internal unsafe static void DeallocateChars(ef* t, sbyte* _Ptr, ulong _Count)
     {
-        alp((void*)_Ptr, _Count, 1uL);
+        Deallocate(_Ptr, _Count, 1uL);
     }
 
     internal unsafe static ef* ConstructString(ef* t, ei* _Right)
@@ -657,7 +657,7 @@ internal partial class Module1
 
     internal unsafe static void DeallocateAllocatorChars(ei* t, sbyte* _Ptr, ulong _Count)
     {
-        alp((void*)_Ptr, _Count, 1uL);
+        Deallocate(_Ptr, _Count, 1uL);
     }
 
     [SpecialName]
@@ -673,7 +673,7 @@ internal partial class Module1
 
     internal unsafe static sbyte* AllocateChars(ef* t, ulong _Count)
     {
-        return (sbyte*)alo(_Count, (ulong)1, true);
+        return (sbyte*)Allocate(_Count, 1uL, true);
     }
 
     internal unsafe static ulong GetAllocatorMaxSize(ei* __unnamed000)
@@ -683,7 +683,7 @@ internal partial class Module1
 
     internal unsafe static sbyte* AllocateAllocatorChars(ei* t, ulong _Count)
     {
-        return (sbyte*)alo(_Count, (ulong)1, true);
+        return (sbyte*)Allocate(_Count, 1uL, true);
     }
 
     internal unsafe static ulong GetAllocatorLimit(ei* t)
@@ -911,26 +911,26 @@ internal partial class Module1
     internal unsafe static em* PlaceInterfaceNode(fp* t, void* _Where)
     {
         bc param0 = new bc();
-        return ask(t, _Where, param0);
+        return NativePlaceInterfaceNode(t, _Where, param0);
     }
 
     internal unsafe static en* PlaceInterfaceTypeNode(fq* t, void* _Where)
     {
         bc param0 = new bc();
-        return asp(t, _Where, param0);
+        return NativePlaceInterfaceTypeNode(t, _Where, param0);
     }
 
     internal unsafe static void DeallocateInterfaceNodes(fr* t, fp* _Ptr, ulong _Count)
     {
         // Each interface node is 24 bytes, so a count of 2 releases 48 bytes. This must match the
         // size used when the nodes were allocated.
-        alp((void*)_Ptr, _Count, 24uL);
+        Deallocate(_Ptr, _Count, 24uL);
     }
 
     internal unsafe static void DeallocateInterfaceTypeNodes(fs* t, fq* _Ptr, ulong _Count)
     {
         // Each interface-type node is 32 bytes.
-        alp((void*)_Ptr, _Count, 32uL);
+        Deallocate(_Ptr, _Count, 32uL);
     }
 
     internal unsafe static cs* GetInterfaceTypeList(ft* t)
@@ -950,7 +950,7 @@ internal partial class Module1
 
     internal unsafe static void ReleaseInterfaceNodes(fu* t, fp* _Ptr, ulong _Count)
     {
-        alp((void*)_Ptr, _Count, 24uL);
+        Deallocate(_Ptr, _Count, 24uL);
     }
 
     internal unsafe static co* GetInterfaceList(fv* t)
@@ -970,7 +970,7 @@ internal partial class Module1
 
     internal unsafe static void ReleaseInterfaceTypeNodes(fw* t, fq* _Ptr, ulong _Count)
     {
-        alp((void*)_Ptr, _Count, 32uL);
+        Deallocate(_Ptr, _Count, 32uL);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1327,7 +1327,7 @@ internal partial class Module1
     internal unsafe static void InitializeDefaultAppDomain(LanguageSupport* t)
     {
         SetMessageText((jr*)t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        awv();
+        NativeInitializeDefaultAppDomain();
         return;
     }
 
