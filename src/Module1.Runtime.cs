@@ -1,12 +1,12 @@
-// The C++ runtime part of the module that Module1.cs names: no job reaches it, so each piece has
-// the smallest form that fits its callers in Module1.cs.
+// The C++ runtime part of the module that Module1.cs names. The wrapper's classes do not call it,
+// so each piece has the smallest form that fits its callers in Module1.cs.
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Security;
 using std;
-using a;
-using b;
+using StdTemplates;
+using CrtImplementationDetails;
 
 internal struct _s__ThrowInfo { }
 internal struct __std_exception_data { }
@@ -20,7 +20,9 @@ namespace std
     internal struct _Nil { }
 }
 
-namespace a
+// Instances of C++ standard library templates (string, list, tuple, locale) that Module1 takes by
+// pointer.
+namespace StdTemplates
 {
     internal struct ce { }
     internal struct cn { }
@@ -68,7 +70,7 @@ namespace a
     internal struct gg { }
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
     internal struct LanguageSupport { }
     internal struct jr { }

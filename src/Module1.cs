@@ -6,8 +6,8 @@ using System.Security;
 using System.Diagnostics;
 using System.Threading;
 using std;
-using a;
-using b;
+using StdTemplates;
+using CrtImplementationDetails;
 
 internal partial class Module1
 {
