@@ -369,12 +369,12 @@ internal partial class Module1
         }
         else
         {
-            int returnValue4 = -1;
+            int index = -1;
             if (result == 82)
             {
-                returnValue4 = ~returnValue4;
+                index = ~index;
             }
-            return returnValue4;
+            return index;
         }
     }
 
@@ -396,16 +396,16 @@ internal partial class Module1
         }
         else
         {
-            int returnValue8;
+            int index;
             if (result == 82)
             {
-                returnValue8 = 2;
+                index = 2;
             }
             else
             {
-                returnValue8 = -1;
+                index = -1;
             }
-            return returnValue8;
+            return index;
         }
     }
 
@@ -430,12 +430,12 @@ internal partial class Module1
         }
         else
         {
-            int returnValue12 = -1;
+            int index = -1;
             if (result == 82)
             {
-                returnValue12 = ~returnValue12;
+                index = ~index;
             }
-            return returnValue12;
+            return index;
         }
     }
 
@@ -460,16 +460,16 @@ internal partial class Module1
         }
         else
         {
-            int returnValue16;
+            int index;
             if (result == 82)
             {
-                returnValue16 = 2;
+                index = 2;
             }
             else
             {
-                returnValue16 = -1;
+                index = -1;
             }
-            return returnValue16;
+            return index;
         }
     }
 
@@ -490,12 +490,12 @@ internal partial class Module1
         }
         else
         {
-            int returnValue20 = -1;
+            int index = -1;
             if (result == 89)
             {
-                returnValue20 = ~returnValue20;
+                index = ~index;
             }
-            return returnValue20;
+            return index;
         }
     }
 
@@ -518,10 +518,10 @@ internal partial class Module1
     /// Bit 0 of the flag argument decides whether the 64-byte block is freed after destruction.
     /// With the bit clear, only the destructor runs.
     /// </summary>
-    internal unsafe static void* DeleteLocale(aw* t, uint __unnamed001)
+    internal unsafe static void* DeleteLocale(aw* t, uint flags)
     {
         NativeDestroyLocaleImpl((dx*)t);
-        if ((__unnamed001 & 1u) != 0)
+        if ((flags & 1u) != 0)
         {
             delete((void*)t, 64uL);
         }
@@ -531,10 +531,10 @@ internal partial class Module1
     /// <summary>
     /// Same flag rule as DeleteLocale: bit 0 set frees the 64-byte block.
     /// </summary>
-    internal unsafe static void* DeleteFacet(au* t, uint __unnamed001)
+    internal unsafe static void* DeleteFacet(au* t, uint flags)
     {
         NativeDestroyFacetImpl((dy*)t);
-        if ((__unnamed001 & 1u) != 0)
+        if ((flags & 1u) != 0)
         {
             delete((void*)t, 64uL);
         }
@@ -702,8 +702,7 @@ internal partial class Module1
         byte[] managedData;
         int size;
         IntPtr unmanagedPointer;
-        IntPtr returnValue = new IntPtr(pPrivate);
-        GCHandle gHandle = GCHandle.FromIntPtr(returnValue);
+        GCHandle gHandle = GCHandle.FromIntPtr(new IntPtr(pPrivate));
         Velbevik.SelrafenCam.Interface csTarget = (Velbevik.SelrafenCam.Interface)gHandle.Target;
         // The payload is copied into a managed array before the handler runs, so the handler never
         // holds the native buffer. eventSize is narrowed to int, so sizes above int.MaxValue wrap
@@ -728,8 +727,7 @@ internal partial class Module1
         byte[] managedData;
         int size;
         IntPtr unmanagedPointer;
-        IntPtr returnValue = new IntPtr(pPrivate);
-        GCHandle gHandle = GCHandle.FromIntPtr(returnValue);
+        GCHandle gHandle = GCHandle.FromIntPtr(new IntPtr(pPrivate));
         Velbevik.SelrafenCam.Device csTarget = (Velbevik.SelrafenCam.Device)gHandle.Target;
         size = (int)eventSize;
         managedData = new byte[size];
@@ -749,8 +747,7 @@ internal partial class Module1
         byte[] managedData;
         int size;
         IntPtr unmanagedPointer;
-        IntPtr returnValue = new IntPtr(pPrivate);
-        GCHandle gHandle = GCHandle.FromIntPtr(returnValue);
+        GCHandle gHandle = GCHandle.FromIntPtr(new IntPtr(pPrivate));
         Velbevik.SelrafenCam.Stream csTarget = (Velbevik.SelrafenCam.Stream)gHandle.Target;
         size = (int)eventSize;
         managedData = new byte[size];
@@ -1661,14 +1658,13 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static int _initatexit_m()
     {
-        bool __inlvar2 = true;
         int result = 0;
-        if (AllocateGlobalLock() == __inlvar2)
+        if (AllocateGlobalLock())
         {
             // 256 bytes hold 32 entries of 8-byte function pointers, which is why the size is set
             // to 32. The list pointer is stored in encoded form and must be decoded before use.
-            IntPtr __inlvar3 = Marshal.AllocHGlobal(256);
-            __onexitbegin_m = (delegate*<void>*)EncodePointer(__inlvar3.ToPointer());
+            IntPtr list = Marshal.AllocHGlobal(256);
+            __onexitbegin_m = (delegate*<void>*)EncodePointer(list.ToPointer());
             // Start and end pointers are equal, which marks the list as empty.
             __onexitend_m = __onexitbegin_m;
             __exit_list_size_m = 32uL;
@@ -1681,11 +1677,10 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static int _initatexit_app_domain()
     {
-        bool __inlvar5 = true;
-        if (AllocateGlobalLock() == __inlvar5)
+        if (AllocateGlobalLock())
         {
-            IntPtr __inlvar6 = Marshal.AllocHGlobal(256);
-            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(__inlvar6.ToPointer());
+            IntPtr list = Marshal.AllocHGlobal(256);
+            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(list.ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;
             __exit_list_size_app_domain = 32uL;
         }
