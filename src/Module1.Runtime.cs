@@ -268,7 +268,7 @@ internal partial class Module1
     internal unsafe static void FreeLockHandle()
     {
         GCHandle.FromIntPtr(new IntPtr(lockHandle)).Free();
-        lockHandle = (void*)0;
+        lockHandle = null;
     }
 
     internal unsafe static void __ehvec_dtor(void* ptr, ulong size, ulong count, delegate*<void*, void> destructor)

@@ -256,14 +256,14 @@ internal partial class Module1
 
     internal unsafe static void DestroyExceptionPtr(exception_ptr* t)
     {
-        __ExceptionPtrDestroy((void*)t);
+        __ExceptionPtrDestroy(t);
         return;
     }
 
     [SpecialName]
     internal unsafe static exception_ptr* CopyExceptionPtr(exception_ptr* t, exception_ptr* _Rhs)
     {
-        __ExceptionPtrCopy((void*)t, (void*)_Rhs);
+        __ExceptionPtrCopy(t, _Rhs);
         return t;
     }
 
@@ -289,7 +289,7 @@ internal partial class Module1
         }
         else
         {
-            result = (sbyte*)memmove((void*)_First1, (void*)_First2, _Count);
+            result = (sbyte*)memmove(_First1, _First2, _Count);
         }
         return result;
     }
@@ -299,14 +299,14 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void AssignChar(sbyte* _Left, sbyte* _Right)
     {
-        *(sbyte*)((ulong)_Left + (ulong)(0Lu)) = *(sbyte*)((ulong)_Right + (ulong)(0Lu));
+        *_Left = *_Right;
         return;
     }
 
     [SpecialName]
     internal unsafe static _Container_base12* ConstructContainerBase(_Container_base12* t, _Container_base12* param0)
     {
-        *(long*)((ulong)t + (ulong)(0Lu)) = 0L;
+        *(long*)t = 0L;
         return t;
     }
 
@@ -316,7 +316,7 @@ internal partial class Module1
         // copied into it.
         if (_Parent != null)
         {
-            *(long*)((ulong)t + (ulong)(0Lu)) = *(long*)((ulong)_Parent + (ulong)(0Lu));
+            *(long*)t = *(long*)_Parent;
         }
         return;
     }
@@ -523,9 +523,9 @@ internal partial class Module1
         NativeDestroyLocaleImpl((dx*)t);
         if ((flags & 1u) != 0)
         {
-            delete((void*)t, 64uL);
+            delete(t, 64uL);
         }
-        return (void*)t;
+        return t;
     }
 
     /// <summary>
@@ -536,9 +536,9 @@ internal partial class Module1
         NativeDestroyFacetImpl((dy*)t);
         if ((flags & 1u) != 0)
         {
-            delete((void*)t, 64uL);
+            delete(t, 64uL);
         }
-        return (void*)t;
+        return t;
     }
 
     internal unsafe static void DestroyLocaleImpl(dx* t)
@@ -645,8 +645,7 @@ internal partial class Module1
 
     internal unsafe static ulong GetLocaleIdLimit(at* t)
     {
-        // Returns 2^64 - 2 (18446744073709551614), one less than the largest ulong.
-        return (ulong)18446744073709551614UL;
+        return ulong.MaxValue - 1;
     }
 
     [SpecialName]
@@ -668,7 +667,7 @@ internal partial class Module1
 
     internal unsafe static ulong GetStringMaxSize(ef* t, _Nil __unnamed001)
     {
-        return (ulong)0xFFFFFFFFFFFFFFFF;
+        return ulong.MaxValue;
     }
 
     internal unsafe static sbyte* AllocateChars(ef* t, ulong _Count)
@@ -678,7 +677,7 @@ internal partial class Module1
 
     internal unsafe static ulong GetAllocatorMaxSize(ei* __unnamed000)
     {
-        return (ulong)0xFFFFFFFFFFFFFFFF;
+        return ulong.MaxValue;
     }
 
     internal unsafe static sbyte* AllocateAllocatorChars(ei* t, ulong _Count)
@@ -688,7 +687,7 @@ internal partial class Module1
 
     internal unsafe static ulong GetAllocatorLimit(ei* t)
     {
-        return (ulong)0xFFFFFFFFFFFFFFFF;
+        return ulong.MaxValue;
     }
 
     /// <summary>
@@ -786,7 +785,7 @@ internal partial class Module1
         // A null destination is skipped. Otherwise the 8-byte pointer in _Tmp is copied into it.
         if (_Ptr != null)
         {
-            *(long*)((ulong)_Ptr + (ulong)(0Lu)) = *(long*)((ulong)_Tmp + (ulong)(0Lu));
+            *(long*)_Ptr = *(long*)_Tmp;
         }
         return;
     }
@@ -866,7 +865,7 @@ internal partial class Module1
     {
         if (_Ptr != null)
         {
-            *(long*)((ulong)_Ptr + (ulong)(0Lu)) = *(long*)((ulong)_Tmp + (ulong)(0Lu));
+            *(long*)_Ptr = *(long*)_Tmp;
         }
         return;
     }
@@ -894,14 +893,14 @@ internal partial class Module1
     {
         if (_Ptr != null)
         {
-            *(long*)((ulong)_Ptr + (ulong)(0Lu)) = *(long*)((ulong)_Tmp + (ulong)(0Lu));
+            *(long*)_Ptr = *(long*)_Tmp;
         }
         return;
     }
 
     internal unsafe static cu* ConstructInterfaceTuple(cu* t, SelrafenCam.Interface** _This_arg)
     {
-        *(long*)((ulong)t + (ulong)(0Lu)) = *(long*)((ulong)_This_arg + (ulong)(0Lu));
+        *(long*)t = *(long*)_This_arg;
         return t;
     }
 
@@ -994,7 +993,7 @@ internal partial class Module1
 
     internal unsafe static fx* StoreInterface(fx* t, SelrafenCam.Interface** _Arg)
     {
-        *(long*)((ulong)t + (ulong)(0Lu)) = *(long*)((ulong)_Arg + (ulong)(0Lu));
+        *(long*)t = *(long*)_Arg;
         return t;
     }
 
@@ -1003,13 +1002,13 @@ internal partial class Module1
     /// </summary>
     internal unsafe static cr* ConstructInterfaceTypeTuple(cr* t, SelrafenCam.InterfaceType* _This_arg)
     {
-        *(int*)((ulong)t + (ulong)(0Lu)) = *(int*)((ulong)_This_arg + (ulong)(0Lu));
+        *(int*)t = *(int*)_This_arg;
         return t;
     }
 
     internal unsafe static fy* StoreSystem(fy* t, SelrafenCam.System** _Arg)
     {
-        *(long*)((ulong)t + (ulong)(0Lu)) = *(long*)((ulong)_Arg + (ulong)(0Lu));
+        *(long*)t = *(long*)_Arg;
         return t;
     }
 
@@ -1085,7 +1084,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static fz* StoreInterfaceType(fz* t, SelrafenCam.InterfaceType* _Arg)
     {
-        *(int*)((ulong)t + (ulong)(0Lu)) = *(int*)((ulong)_Arg + (ulong)(0Lu));
+        *(int*)t = *(int*)_Arg;
         return t;
     }
 
@@ -1476,7 +1475,7 @@ internal partial class Module1
     {
         // The first 8 bytes of jr hold a GCHandle that AllocateMessageHandle creates. This call
         // needs that handle to be allocated and not yet freed.
-        IntPtr handleValue = new IntPtr(*(long*)((ulong)t + (ulong)(0Lu)));
+        IntPtr handleValue = new IntPtr(*(long*)t);
         GCHandle handle = (GCHandle)handleValue;
         return (string)handle.Target;
     }
@@ -1485,7 +1484,7 @@ internal partial class Module1
     [SecurityCritical]
     internal unsafe static jr* SetMessageText(jr* t, string message)
     {
-        IntPtr handleValue = new IntPtr(*(long*)((ulong)t + (ulong)(0Lu)));
+        IntPtr handleValue = new IntPtr(*(long*)t);
         GCHandle handle = (GCHandle)handleValue;
         handle.Target = message;
         return t;
@@ -1497,10 +1496,10 @@ internal partial class Module1
     {
         // After freeing, the slot is zeroed. Reading the message again after this point is not
         // valid.
-        IntPtr handleValue = new IntPtr(*(long*)((ulong)t + (ulong)(0Lu)));
+        IntPtr handleValue = new IntPtr(*(long*)t);
         GCHandle handle = (GCHandle)handleValue;
         handle.Free();
-        *(long*)((ulong)t + (ulong)(0Lu)) = 0;
+        *(long*)t = 0;
         return;
     }
 
@@ -1510,7 +1509,7 @@ internal partial class Module1
     {
         // The handle starts with a null target; SetMessageText fills it in later.
         IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)((ulong)t + (ulong)(0Lu)) = (long)value.ToPointer();
+        *(long*)t = (long)value.ToPointer();
         return t;
     }
 
@@ -1541,7 +1540,7 @@ internal partial class Module1
     internal unsafe static void SetLockObject(object value)
     {
         // The stored handle is cleared before the new object is set.
-        lockHandle = (void*)0;
+        lockHandle = null;
         AllocateLockHandle(value);
         return;
     }
