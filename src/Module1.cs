@@ -710,8 +710,8 @@ internal partial class Module1
         managedData = new byte[size];
         unmanagedPointer = new IntPtr(eventData);
         Marshal.Copy(unmanagedPointer, managedData, 0, size);
-        // eventType is used directly as an index into eventHandler. A type outside the array
-        // throws IndexOutOfRangeException, and an empty slot throws NullReferenceException.
+        // eventType is the key of the handler in eventHandler; a type with no handler throws
+        // KeyNotFoundException.
         csTarget.eventHandler[(int)eventType].Invoke((int)eventType, managedData);
         return;
     }
@@ -1529,8 +1529,7 @@ internal partial class Module1
         // Returns null when no handle is stored. Otherwise it returns the boxed GCHandle.
         if (lockHandle != null)
         {
-            IntPtr returnValue = new IntPtr(lockHandle);
-            return GCHandle.FromIntPtr(returnValue);
+            return GCHandle.FromIntPtr(new IntPtr(lockHandle));
         }
         return null;
     }
