@@ -17,8 +17,7 @@ namespace Velbevik.SelrafenCam
             // A null buffer throws the caller's err, so a Buffer always wraps a native buffer.
             if (impl == null)
             {
-				SelrafenCameraException exc = new SelrafenCameraException(err);
-				throw exc;
+				throw new SelrafenCameraException(err);
 			}
 		}
 

@@ -39,8 +39,7 @@ namespace Velbevik.SelrafenCam
             // native call is kept.
             if (impl == null)
             {
-				SelrafenCameraException exc = new SelrafenCameraException(err);
-				throw exc;
+				throw new SelrafenCameraException(err);
 			}
 		}
 

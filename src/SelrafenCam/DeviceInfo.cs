@@ -24,8 +24,7 @@ namespace Velbevik.SelrafenCam
             // caller-supplied error code.
             if (impl == null)
             {
-				SelrafenCameraException exc = new SelrafenCameraException(SelrafenCamErr.STP_IPXCAM_NULL_POINTER);
-				throw exc;
+				throw new SelrafenCameraException(SelrafenCamErr.STP_IPXCAM_NULL_POINTER);
 			}
 		}
 

@@ -12,11 +12,10 @@ namespace Velbevik.SelrafenCam
         public unsafe System()
         {
 
-            global::SelrafenCam.System*  t = Module1.SelrafenCam_GetSystem();
-            impl = t;
+            impl = Module1.SelrafenCam_GetSystem();
             // A null system is reported as STP_IPXCAM_NULL_POINTER, so a constructed System always
             // has a non-null impl.
-            if (t == null)
+            if (impl == null)
             {
                 throw new SelrafenCameraException(SelrafenCamErr.STP_IPXCAM_NULL_POINTER);
             }

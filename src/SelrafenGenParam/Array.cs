@@ -15,8 +15,7 @@ namespace Velbevik.SelrafenGenParam
 
             if (impl == null)
             {
-				SelrafenCameraException exc = new SelrafenCameraException(err);
-				throw exc;
+				throw new SelrafenCameraException(err);
             }
 
         }
@@ -27,36 +26,36 @@ namespace Velbevik.SelrafenGenParam
         /// </summary>
         public BooleanParam GetBoolean(String name)
         {
-			return (GetParam(name)).ToBooleanParam();
+			return GetParam(name).ToBooleanParam();
         }
 
 
         public CommandParam GetCommand(String name)
         {
-			return (GetParam(name)).ToCommandParam();
+			return GetParam(name).ToCommandParam();
         }
 
 
         public EnumParam GetEnum(String name)
         {
-			return (GetParam(name)).ToEnumParam();
+			return GetParam(name).ToEnumParam();
         }
 
 
         public FloatParam GetFloat(String name)
         {
-			return (GetParam(name)).ToFloatParam();
+			return GetParam(name).ToFloatParam();
         }
 
 
         public IntParam GetInt(String name)
         {
-			return (GetParam(name)).ToIntParam();
+			return GetParam(name).ToIntParam();
         }
 
         public StringParam GetString(String name)
         {
-			return (GetParam(name)).ToStringParam();
+			return GetParam(name).ToStringParam();
         }
 
         public unsafe void* GetImpl()
