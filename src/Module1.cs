@@ -1234,18 +1234,9 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool __scrt_is_safe_for_managed_code()
     {
-        int returnValue;
         // Managed code counts as runnable only when the recorded DllMain reason is above 1.
         // Reasons 0 and 1 return false.
-        if (__scrt_native_dllmain_reason > 1u)
-        {
-            returnValue = 1;
-        }
-        else
-        {
-            returnValue = 0;
-        }
-        return returnValue != 0;
+        return __scrt_native_dllmain_reason > 1u;
     }
 
     [SecuritySafeCritical]
@@ -1259,16 +1250,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool NeedsInitialization()
     {
-        int returnValue;
-        if (awr() && !ahm || aws() && !ahs && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)
-        {
-            returnValue = 1;
-        }
-        else
-        {
-            returnValue = 0;
-        }
-        return returnValue != 0;
+        return awr() && !ahm || aws() && !ahs && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1549,16 +1531,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsLockInitialized()
     {
-        int returnValue;
-        if (GetLockObject() == null)
-        {
-            returnValue = 0;
-        }
-        else
-        {
-            returnValue = 1;
-        }
-        return returnValue != 0;
+        return GetLockObject() != null;
     }
 
     [SecurityCritical]
